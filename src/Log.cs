@@ -41,4 +41,10 @@ namespace ULRS_config
         public static List<LogEvent> output = new List<LogEvent>();
     }
 
+    public struct LogEvent
+    {
+        public StringBuilder s;
+        public Color c;
+    }
+
 }
