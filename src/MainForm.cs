@@ -22,10 +22,10 @@ namespace ULRS_config
         {
             Text = "ULRS Configurator";
             ClientSize = new Size(620, 400);
-            AddChoice(boardBox, Enum.GetValues(typeof(Enums.Board)), 10);
-            AddChoice(typeBox, Enum.GetValues(typeof(Enums.RXorTX)), 170);
-            AddChoice(versionBox, Enum.GetValues(typeof(Enums.StableOrBeta)), 260);
-            AddChoice(portBox, SerialPort.GetPortNames(), 350);
+            AddChoice(boardBox, Enum.GetValues(typeof(Enums.Board)), 10, 150);
+            AddChoice(typeBox, Enum.GetValues(typeof(Enums.RXorTX)), 170, 80);
+            AddChoice(versionBox, Enum.GetValues(typeof(Enums.StableOrBeta)), 260, 80);
+            AddChoice(portBox, SerialPort.GetPortNames(), 350, 80);
             portBox.DropDownStyle = ComboBoxStyle.DropDown;
 
             downloadButton.Text = "Download";
@@ -46,7 +46,7 @@ namespace ULRS_config
             Try(CheckServer);
         }
 
-        void AddChoice(ComboBox box, Array values, int left)
+        void AddChoice(ComboBox box, Array values, int left, int width)
         {
             box.DropDownStyle = ComboBoxStyle.DropDownList;
             foreach (object value in values)
@@ -57,7 +57,7 @@ namespace ULRS_config
             {
                 box.SelectedIndex = 0;
             }
-            box.SetBounds(left, 10, left == 10 ? 150 : 80, 23);
+            box.SetBounds(left, 10, width, 23);
             Controls.Add(box);
         }
 
