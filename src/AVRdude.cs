@@ -21,7 +21,7 @@ namespace ULRS_config
             oInfo.Arguments = "-Cavrdude.conf -patmega328p -carduino -P\\\\.\\COM" + firmware.firmwareParameters.selectedPort.ToString() + " -b57600 -D -Uflash:w:\"" + firmware.fullFileName.Replace("\"", "") + "\":i";
 
             //set process
-            exeProcess = new Process();
+            using (exeProcess = new Process())
             {
                 //set process-object
                 exeProcess.StartInfo = oInfo;
@@ -35,6 +35,7 @@ namespace ULRS_config
                 exeProcess.Start();
                 exeProcess.BeginOutputReadLine();
                 exeProcess.BeginErrorReadLine();
+                exeProcess.WaitForExit();
 
             }
         }

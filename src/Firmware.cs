@@ -42,8 +42,8 @@ namespace ULRS_config
                 Directory.CreateDirectory(firmwareParameters.Version);
             }
             
-            File.Delete(fullFileName);
             hex = HTTPhelper.DownloadFile(url);
+            File.Delete(fullFileName);
             File.WriteAllText(fullFileName, hex);
             Log.WriteLine("Downloaded ULRS " + firmwareParameters.Version + " (" + ((int)firmwareParameters.selectedType == 0 ? "RX" : "TX") + ") from " + url + " : " + hex.Length.ToString() + " bytes");
 

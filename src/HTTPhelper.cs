@@ -12,14 +12,16 @@ namespace ULRS_config
             request.Method = "GET";
             request.ContentType = "application/x-www-form-urlencoded";
             request.UserAgent = "ULRS Configurator 1.00";
-            StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream());
+            using (StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream()))
+            {
             
-            string result = "";
+                string result = "";
             
-            result=sr.ReadToEnd();
-            sr.Close();
-            request.GetResponse().Close();
-            return result;
+                result=sr.ReadToEnd();
+                sr.Close();
+                request.GetResponse().Close();
+                return result;
+            }
             
 
         }
@@ -31,14 +33,16 @@ namespace ULRS_config
             request.ContentType = "application/x-www-form-urlencoded";
             request.UserAgent = "ULRS Configurator 1.00";
 
-            StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream());
+            using (StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream()))
+            {
 
-            string result = "";
+                string result = "";
 
-            result = sr.ReadToEnd();
-            sr.Close();
-            request.GetResponse().Close();
-            return result;
+                result = sr.ReadToEnd();
+                sr.Close();
+                request.GetResponse().Close();
+                return result;
+            }
         }
     }
 }

@@ -34,7 +34,10 @@ namespace ULRS_config
                 logEvent.c = Color.Gray;
             }
 
-            Log.output.Add(logEvent);
+            lock (Log.output)
+            {
+                Log.output.Add(logEvent);
+            }
             
         }
 

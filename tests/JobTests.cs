@@ -58,11 +58,11 @@ namespace ULRS_config
             Firmware firmware = Download();
             int before = Log.output.Count;
             firmware.Program();
-            Assert.True(WaitFor(() => Log.output.ToArray().Skip(before).Any(e => e.c == Color.Green)));
             LogEvent[] lines = Log.output.ToArray().Skip(before).ToArray();
             Assert.Contains(lines, e => e.s.ToString().Contains("on COM3"));
             Assert.Contains(lines, e => e.s.ToString().Contains(" 32 bytes of flash written"));
             Assert.Contains("avrdude.exe done.", lines.Last().s.ToString());
+            Assert.Equal(Color.Green, lines.Last().c);
         }
 
         [Fact]
