@@ -16,22 +16,22 @@ namespace ULRS_config
             full.AppendLine(s);
             LogEvent logEvent = default(LogEvent);
             
-            logEvent.s = full;
+            logEvent.text = full;
 
             if (full.ToString().Contains("avrdude.exe done."))
             {
-                logEvent.c = Color.Green;
+                logEvent.color = Color.Green;
                 
             }
             else if(full.ToString().Contains("not in sync") || full.ToString().Contains("something unexpected"))
             {
-                logEvent.c = Color.Red;
+                logEvent.color = Color.Red;
                 
 
             }
             else
             {
-                logEvent.c = Color.Gray;
+                logEvent.color = Color.Gray;
             }
 
             lock (Log.output)
@@ -46,8 +46,8 @@ namespace ULRS_config
 
     public struct LogEvent
     {
-        public StringBuilder s;
-        public Color c;
+        public StringBuilder text;
+        public Color color;
     }
 
 }

@@ -112,7 +112,7 @@ namespace ULRS_config
             while (shownEvents < Log.output.Count)
             {
                 LogEvent logEvent = Log.output[shownEvents++];
-                logBox.AppendText(logEvent.s.ToString(), logEvent.c);
+                logBox.AppendText(logEvent.text.ToString(), logEvent.color);
             }
         }
     }

@@ -59,10 +59,10 @@ namespace ULRS_config
             int before = Log.output.Count;
             firmware.Program();
             LogEvent[] lines = Log.output.ToArray().Skip(before).ToArray();
-            Assert.Contains(lines, e => e.s.ToString().Contains("on COM3"));
-            Assert.Contains(lines, e => e.s.ToString().Contains(" 32 bytes of flash written"));
-            Assert.Contains("avrdude.exe done.", lines.Last().s.ToString());
-            Assert.Equal(Color.Green, lines.Last().c);
+            Assert.Contains(lines, e => e.text.ToString().Contains("on COM3"));
+            Assert.Contains(lines, e => e.text.ToString().Contains(" 32 bytes of flash written"));
+            Assert.Contains("avrdude.exe done.", lines.Last().text.ToString());
+            Assert.Equal(Color.Green, lines.Last().color);
         }
 
         [Fact]
@@ -89,7 +89,7 @@ namespace ULRS_config
         public void LogColour(string line, string colour)
         {
             Log.WriteLine(line);
-            Assert.Equal(Color.FromName(colour).ToArgb(), Log.output.Last().c.ToArgb());
+            Assert.Equal(Color.FromName(colour).ToArgb(), Log.output.Last().color.ToArgb());
         }
 
         [Theory]
