@@ -23,7 +23,7 @@ namespace ULRS_config
 
         public string FileName
         {
-            get { return "ULRS_"+((int)firmwareParameters.selectedType ==0 ? "RX":"TX")+(firmwareParameters.selectedBoard == Enums.Board.HK_Flytron_100mW ? "_100MW" : "")+ ".hex"; }
+            get { return "ULRS_"+(firmwareParameters.selectedType == Enums.RXorTX.RX ? "RX":"TX")+(firmwareParameters.selectedBoard == Enums.Board.HK_Flytron_100mW ? "_100MW" : "")+ ".hex"; }
         }
 
         public string Hex
@@ -34,7 +34,7 @@ namespace ULRS_config
         public void Download()
         {
             firmwareParameters.GetVersion();
-            string fileName = "ULRS_" + ((int)firmwareParameters.selectedType == 0 ? "RX" : "TX") + (firmwareParameters.selectedBoard == Enums.Board.HK_Flytron_100mW ? "_100MW" : "") + ".hex";
+            string fileName = "ULRS_" + (firmwareParameters.selectedType == Enums.RXorTX.RX ? "RX" : "TX") + (firmwareParameters.selectedBoard == Enums.Board.HK_Flytron_100mW ? "_100MW" : "") + ".hex";
             Uri url = new Uri("http://www.releases.example/ulrs/releases/" + firmwareParameters.Version + "/" + fileName);
 
             if (!Directory.Exists(firmwareParameters.Version))
@@ -45,7 +45,7 @@ namespace ULRS_config
             hex = HTTPhelper.DownloadFile(url);
             File.Delete(fullFileName);
             File.WriteAllText(fullFileName, hex);
-            Log.WriteLine("Downloaded ULRS " + firmwareParameters.Version + " (" + ((int)firmwareParameters.selectedType == 0 ? "RX" : "TX") + ") from " + url + " : " + hex.Length.ToString() + " bytes");
+            Log.WriteLine("Downloaded ULRS " + firmwareParameters.Version + " (" + (firmwareParameters.selectedType == Enums.RXorTX.RX ? "RX" : "TX") + ") from " + url + " : " + hex.Length.ToString() + " bytes");
 
         }
 
