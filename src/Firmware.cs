@@ -34,8 +34,7 @@ namespace ULRS_config
         public void Download()
         {
             firmwareParameters.GetVersion();
-            string fileName = "ULRS_" + (firmwareParameters.selectedType == Enums.RXorTX.RX ? "RX" : "TX") + (firmwareParameters.selectedBoard == Enums.Board.HK_Flytron_100mW ? "_100MW" : "") + ".hex";
-            Uri url = new Uri("http://www.releases.example/ulrs/releases/" + firmwareParameters.Version + "/" + fileName);
+            Uri url = new Uri("http://www.releases.example/ulrs/releases/" + firmwareParameters.Version + "/" + FileName);
 
             if (!Directory.Exists(firmwareParameters.Version))
             {
