@@ -15,9 +15,7 @@ namespace ULRS_config
             using (StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream()))
             {
             
-                string result = "";
-            
-                result=sr.ReadToEnd();
+                string result = sr.ReadToEnd();
                 sr.Close();
                 request.GetResponse().Close();
                 return result;
@@ -36,9 +34,7 @@ namespace ULRS_config
             using (StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream()))
             {
 
-                string result = "";
-
-                result = sr.ReadToEnd();
+                string result = sr.ReadToEnd();
                 sr.Close();
                 request.GetResponse().Close();
                 return result;
